@@ -85,6 +85,7 @@ namespace MEC_Cinematic_Tools
 				SelectedLight = null;
 				return;
 			}
+			SelectedLight = LightsListBox.SelectedItem as LightObject;
 			// Rebinding pushes the new light's values into the controls, and that fires their
 			// change handlers. LoadingWindow makes those handlers skip sending, so the game is not
 			// sent back values it already holds.
@@ -206,7 +207,8 @@ namespace MEC_Cinematic_Tools
 		{
 			// Pushes one colour (numeric boxes to game, then to picker). The command is "<command>
 			// <id> <r> <g> <b>" and is sent on every box change, even when the picker is driving
-			// the boxes. When Changed is already set, the picker is the source, so it is not
+			// the boxes, but not while the pipe is receiving data, so values from the game are not
+			// echoed back. When Changed is already set, the picker is the source, so it is not
 			// written back.
 			if (LoadingWindow == true || SelectedLight == null)
 				return;
@@ -217,7 +219,8 @@ namespace MEC_Cinematic_Tools
 				" " + red.Value.ToString() +
 				" " + green.Value.ToString() +
 				" " + blue.Value.ToString();
-			_Instance._commPipe.SendMessage(command);
+			if (_Instance._commPipe.IsReceivingData() == false)
+				_Instance._commPipe.SendMessage(command);
 			if (Changed)
 				return;
 
