@@ -85,7 +85,6 @@ namespace MEC_Cinematic_Tools
 				SelectedLight = null;
 				return;
 			}
-			SelectedLight = LightsListBox.SelectedItem as LightObject;
 			// Rebinding pushes the new light's values into the controls, and that fires their
 			// change handlers. LoadingWindow makes those handlers skip sending, so the game is not
 			// sent back values it already holds.
