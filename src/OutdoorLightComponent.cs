@@ -374,64 +374,64 @@ namespace MEC_Cinematic_Tools
         {
             // Offsets must match Read exactly, or a value written here comes back in a different
             // property.
-            a.Write((Int64)000, SunColor.X);
-            a.Write((Int64)004, SunColor.Y);
-            a.Write((Int64)008, SunColor.Z);
+            a.Write(000, SunColor.X);
+            a.Write(004, SunColor.Y);
+            a.Write(008, SunColor.Z);
 
             // Only X, Y and Z are written; the fourth float of each 16-byte slot is left as it is
             // in memory.
-            a.Write((Int64)016, FinalSunLuminance.X);
-            a.Write((Int64)020, FinalSunLuminance.Y);
-            a.Write((Int64)024, FinalSunLuminance.Z);
+            a.Write(016, FinalSunLuminance.X);
+            a.Write(020, FinalSunLuminance.Y);
+            a.Write(024, FinalSunLuminance.Z);
 
-            a.Write((Int64)032, FinalSunIlluminance.X);
-            a.Write((Int64)036, FinalSunIlluminance.Y);
-            a.Write((Int64)040, FinalSunIlluminance.Z);
+            a.Write(032, FinalSunIlluminance.X);
+            a.Write(036, FinalSunIlluminance.Y);
+            a.Write(040, FinalSunIlluminance.Z);
 
-            a.Write((Int64)048, OuterSpaceSunLuminance.X);
-            a.Write((Int64)052, OuterSpaceSunLuminance.Y);
-            a.Write((Int64)056, OuterSpaceSunLuminance.Z);
+            a.Write(048, OuterSpaceSunLuminance.X);
+            a.Write(052, OuterSpaceSunLuminance.Y);
+            a.Write(056, OuterSpaceSunLuminance.Z);
 
-            a.Write((Int64)064, OuterSpaceSunIlluminance1.X);
-            a.Write((Int64)068, OuterSpaceSunIlluminance1.Y);
-            a.Write((Int64)072, OuterSpaceSunIlluminance1.Z);
+            a.Write(064, OuterSpaceSunIlluminance1.X);
+            a.Write(068, OuterSpaceSunIlluminance1.Y);
+            a.Write(072, OuterSpaceSunIlluminance1.Z);
 
-            a.Write((Int64)080, OuterSpaceSunIlluminance2.X);
-            a.Write((Int64)084, OuterSpaceSunIlluminance2.Y);
-            a.Write((Int64)088, OuterSpaceSunIlluminance2.Z);
+            a.Write(080, OuterSpaceSunIlluminance2.X);
+            a.Write(084, OuterSpaceSunIlluminance2.Y);
+            a.Write(088, OuterSpaceSunIlluminance2.Z);
 
-            a.Write((Int64)096, SkyColor.X);
-            a.Write((Int64)100, SkyColor.Y);
-            a.Write((Int64)104, SkyColor.Z);
+            a.Write(096, SkyColor.X);
+            a.Write(100, SkyColor.Y);
+            a.Write(104, SkyColor.Z);
 
-            a.Write((Int64)112, GroundColor.X);
-            a.Write((Int64)116, GroundColor.Y);
-            a.Write((Int64)120, GroundColor.Z);
+            a.Write(112, GroundColor.X);
+            a.Write(116, GroundColor.Y);
+            a.Write(120, GroundColor.Z);
 
-            a.Write((Int64)132, SunRotationX);
-            a.Write((Int64)136, SunRotationY);
+            a.Write(132, SunRotationX);
+            a.Write(136, SunRotationY);
 
-            a.Write((Int64)148, SunIntensity);
-            a.Write((Int64)152, SunAngularRadius);
-            a.Write((Int64)156, SunDiskIntensity);
-            a.Write((Int64)160, SkyLightAngleFactor);
-            a.Write((Int64)164, SunSpecularScale);
+            a.Write(148, SunIntensity);
+            a.Write(152, SunAngularRadius);
+            a.Write(156, SunDiskIntensity);
+            a.Write(160, SkyLightAngleFactor);
+            a.Write(164, SunSpecularScale);
 
-            a.Write((Int64)196, SunPenumbraSize);
-            a.Write((Int64)256, TranslucencyAmbient);
-            a.Write((Int64)260, TranslucencyScale);
-            a.Write((Int64)264, TranslucencyPower);
-            a.Write((Int64)268, TranslucencyDistortion);
-            a.Write((Int64)272, ParticleSunShadowFactor);
-            a.Write((Int64)276, ParticleSunShadowSmoothing);
+            a.Write(196, SunPenumbraSize);
+            a.Write(256, TranslucencyAmbient);
+            a.Write(260, TranslucencyScale);
+            a.Write(264, TranslucencyPower);
+            a.Write(268, TranslucencyDistortion);
+            a.Write(272, ParticleSunShadowFactor);
+            a.Write(276, ParticleSunShadowSmoothing);
             // Each bool is written as one byte, matching ReadBoolean in Read.
-            a.Write((Int64)280, Enable);
+            a.Write(280, Enable);
 
-            a.Write((Int64)281, ShadowSunRotationEnable);
-            a.Write((Int64)282, SunPcssFilterAdaptive);
+            a.Write(281, ShadowSunRotationEnable);
+            a.Write(282, SunPcssFilterAdaptive);
 
-            a.Write((Int64)283, CloudShadowEnable);
-            a.Write((Int64)284, CloudShadowIsTopDown);
+            a.Write(283, CloudShadowEnable);
+            a.Write(284, CloudShadowIsTopDown);
         }
     }
 }

@@ -440,52 +440,52 @@ namespace MEC_Cinematic_Tools
         public void Write(MemoryMappedViewAccessor a)
         {
             // Offsets must match Read field for field; BloomScale.W is never written.
-            a.Write((Int64)000, BloomScale.X);
-            a.Write((Int64)004, BloomScale.Y);
-            a.Write((Int64)008, BloomScale.Z);
+            a.Write(000, BloomScale.X);
+            a.Write(004, BloomScale.Y);
+            a.Write(008, BloomScale.Z);
 
-            a.Write((Int64)148, EV);
-            a.Write((Int64)152, ExposureCompensation);
-            a.Write((Int64)156, AutoExposureDarkestExclude);
-            a.Write((Int64)160, AutoExposureBrightestExclude);
-            a.Write((Int64)164, DarkAdaptationTime);
-            a.Write((Int64)168, LightAdaptationTime);
-            a.Write((Int64)172, AutoExposureHigherThreshold);
-            a.Write((Int64)176, AutoExposureLowerThreshold);
-            a.Write((Int64)180, MinEV);
-            a.Write((Int64)184, MaxEV);
-            a.Write((Int64)188, SpotMeterScale);
+            a.Write(148, EV);
+            a.Write(152, ExposureCompensation);
+            a.Write(156, AutoExposureDarkestExclude);
+            a.Write(160, AutoExposureBrightestExclude);
+            a.Write(164, DarkAdaptationTime);
+            a.Write(168, LightAdaptationTime);
+            a.Write(172, AutoExposureHigherThreshold);
+            a.Write(176, AutoExposureLowerThreshold);
+            a.Write(180, MinEV);
+            a.Write(184, MaxEV);
+            a.Write(188, SpotMeterScale);
             // The int overload is used here, so four integer bytes are stored, matching ReadInt32.
-            a.Write((Int64)192, TonemapMethod);
-            a.Write((Int64)196, BlackPoint);
-            a.Write((Int64)200, WhitePoint);
-            a.Write((Int64)204, CrossOverPoint);
-            a.Write((Int64)208, ToeStrength);
-            a.Write((Int64)212, ShoulderStrength);
-            a.Write((Int64)216, SplitScreen);
-            a.Write((Int64)220, BlackIn);
-            a.Write((Int64)224, WhiteIn);
-            a.Write((Int64)228, BlackOut);
-            a.Write((Int64)232, WhiteOut);
-            a.Write((Int64)236, WhiteLevel);
-            a.Write((Int64)240, WhiteClip);
+            a.Write(192, TonemapMethod);
+            a.Write(196, BlackPoint);
+            a.Write(200, WhitePoint);
+            a.Write(204, CrossOverPoint);
+            a.Write(208, ToeStrength);
+            a.Write(212, ShoulderStrength);
+            a.Write(216, SplitScreen);
+            a.Write(220, BlackIn);
+            a.Write(224, WhiteIn);
+            a.Write(228, BlackOut);
+            a.Write(232, WhiteOut);
+            a.Write(236, WhiteLevel);
+            a.Write(240, WhiteClip);
             // BloomMethod and BloomDirection go out as ints, in step with ReadInt32 in Read.
-            a.Write((Int64)244, BloomMethod);
-            a.Write((Int64)248, BloomDirection);
-            a.Write((Int64)252, GaussianClamp);
-            a.Write((Int64)256, GaussianSharpness);
-            a.Write((Int64)280, FFTThreshold);
-            a.Write((Int64)284, FFTCutoff);
-            a.Write((Int64)288, FFTKernelScale);
-            a.Write((Int64)292, FFTKernelRotation);
-            a.Write((Int64)296, FFTSpikeScaleLimit);
-            a.Write((Int64)312, ChromostereopsisScale);
-            a.Write((Int64)316, ChromostereopsisOffset);
+            a.Write(244, BloomMethod);
+            a.Write(248, BloomDirection);
+            a.Write(252, GaussianClamp);
+            a.Write(256, GaussianSharpness);
+            a.Write(280, FFTThreshold);
+            a.Write(284, FFTCutoff);
+            a.Write(288, FFTKernelScale);
+            a.Write(292, FFTKernelRotation);
+            a.Write(296, FFTSpikeScaleLimit);
+            a.Write(312, ChromostereopsisScale);
+            a.Write(316, ChromostereopsisOffset);
             // Each bool is written as one byte, matching ReadBoolean in Read.
-            a.Write((Int64)328, AutomaticExposure);
-            a.Write((Int64)329, ClampEV);
-            a.Write((Int64)330, FFTSpikeScaleLimitEnable);
-            a.Write((Int64)331, ChromostereopsisEnable);
+            a.Write(328, AutomaticExposure);
+            a.Write(329, ClampEV);
+            a.Write(330, FFTSpikeScaleLimitEnable);
+            a.Write(331, ChromostereopsisEnable);
         }
     }
 }

@@ -30,18 +30,18 @@ namespace MEC_Cinematic_Tools
         {
             // Each flag takes one byte at its own offset, 0 to 11, so the block is 12 bytes; the
             // order here must match the reader of this memory exactly.
-            a.Write((Int64)0, m_outdoorOverride);
-            a.Write((Int64)1, m_enlightenOverride);
-            a.Write((Int64)2, m_tonemapOverride);
-            a.Write((Int64)3, m_colorcorrectionOverride);
-            a.Write((Int64)4, m_skyOverride);
-            a.Write((Int64)5, m_fogOverride);
-            a.Write((Int64)6, m_windOverride);
-            a.Write((Int64)7, m_dynamicaoOverride);
-            a.Write((Int64)8, m_dofOverride);
-            a.Write((Int64)9, m_vignetteOverride);
-            a.Write((Int64)10, m_filmgrainOverride);
-            a.Write((Int64)11, m_characterlightingOverride);
+            a.Write(0, m_outdoorOverride);
+            a.Write(1, m_enlightenOverride);
+            a.Write(2, m_tonemapOverride);
+            a.Write(3, m_colorcorrectionOverride);
+            a.Write(4, m_skyOverride);
+            a.Write(5, m_fogOverride);
+            a.Write(6, m_windOverride);
+            a.Write(7, m_dynamicaoOverride);
+            a.Write(8, m_dofOverride);
+            a.Write(9, m_vignetteOverride);
+            a.Write(10, m_filmgrainOverride);
+            a.Write(11, m_characterlightingOverride);
         }
     }
 }
