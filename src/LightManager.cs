@@ -183,8 +183,6 @@ namespace MEC_Cinematic_Tools
 		/// </summary>
 		private System.Windows.Media.Color convertXYZtoColor(float X, float Y, float Z)
         {
-			byte[] bytes;
-
 			float max = Math.Max(X, Y);			//find the highest float value
 			max = Math.Max(Z, max);		//and store it into the max variable
 
@@ -193,14 +191,12 @@ namespace MEC_Cinematic_Tools
 				float normX = (X / max) * 255;
 				float normY = (Y / max) * 255;
 				float normZ = (Z / max) * 255;
-				bytes = new byte[] { (byte)(normX), (byte)(normY), (byte)(normZ) };
+				return System.Windows.Media.Color.FromRgb((byte)normX, (byte)normY, (byte)normZ);
 			}
 			else
             {
-				bytes = new byte[] { (byte)(X * 255), (byte)(Y * 255), (byte)(Z * 255) };
+				return System.Windows.Media.Color.FromRgb((byte)(X * 255), (byte)(Y * 255), (byte)(Z * 255));
 			}
-
-			return System.Windows.Media.Color.FromRgb(bytes[0], bytes[1], bytes[2]);
 		}
 		public void handleColorValueChange(string command, DecimalUpDown sender, DecimalUpDown red, DecimalUpDown green, DecimalUpDown blue, ColorPicker picker)
 		{
